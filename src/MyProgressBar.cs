@@ -101,13 +101,11 @@ public class MyProgressBar : MonoBehaviour
             CurrentValue = 0;
             if (TweenUniformly)
             {
-                // Filling targets MaxValue as a scale, not ProgressMaxSize, so it matches the full
-                // width only when they are equal.
-                tween = Progress_Sprite.transform.DOScale(MaxValue, _duration).SetEase(Ease.Linear).OnComplete(TweenFinished);
+                tween = Progress_Sprite.transform.DOScale(ProgressMaxSize, _duration).SetEase(Ease.Linear).OnComplete(TweenFinished);
             }
             else
             {
-                tween = Progress_Sprite.transform.DOScaleX(MaxValue, _duration).SetEase(Ease.Linear).OnComplete(TweenFinished);
+                tween = Progress_Sprite.transform.DOScaleX(ProgressMaxSize, _duration).SetEase(Ease.Linear).OnComplete(TweenFinished);
             }
         }
 

@@ -91,6 +91,10 @@ public class PrisonMonitor : MonoBehaviour {
 
     public void CheckIfAnyNeutralConvictIsStillAlive()
     {
+        if (!IfAnyNeutralConvictIsStillAlive(-1))
+        {
+            OnSuddenDeath.Raise();
+        }
     }
 
 

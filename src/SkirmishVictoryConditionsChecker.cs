@@ -61,9 +61,7 @@ public class SkirmishVictoryConditionsChecker : MonoBehaviour {
 
     bool HasAnyWatchtowerLeft(int _playerId)
     {
-        // Always false, so every player counts as having no watchtower and only humans still alive
-        // avoid losing.
-        return false;
+        return Watchtowers.Items.Exists(_tower => _tower.TerminalOwner == _playerId);
     }
 
     void CheckIfSomeoneWonTheGame()

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ActorDefinition : ScriptableObject
+{
+    public bool IsHuntableByCopsForShooting;
+    public bool WhenThisActorIsStillAliveGameCanGoOn;
+}

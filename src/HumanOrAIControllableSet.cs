@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using RoboRyanTron.Unite2017.Sets;
+using UnityEngine;
+
+public class HumanOrAIControllableSet : RuntimeSet<HumanOrAIControllable>
+{
+    /// <summary>
+    /// A random member that can be switched to this player; null when there is none.
+    /// </summary>
+    public HumanOrAIControllable GetRandomWhichCanBeSwitchedToPlayer(int _playerId)
+    {
+        List<HumanOrAIControllable> _candidates = Items.FindAll(_item => _item.CanBeSwitchedToPlayer(_playerId));
+        return _candidates.Count > 0 ? _candidates[Random.Range(0, _candidates.Count)] : null;
+    }
+}
