@@ -110,6 +110,7 @@ namespace UnityEngine
             if (!_running)
             {
                 _coroutine.Done = true;
+                return;
             }
             _coroutine.ResumeFrame = Time.frameCount + 1;
             _coroutine.ResumeTime = _coroutine.Routine.Current is WaitForSeconds _wait ? Time.Now + _wait.Seconds : 0;
