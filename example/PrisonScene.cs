@@ -101,13 +101,13 @@ public static class PrisonScene
                 Character(_cop);
                 _cop.AddComponent<CopAIBehavior>().TargetSpawner = Spawner(Child("Targets", _cop), _target);
                 var _chairs = ScriptableObject.CreateInstance<ChairsSet>();
-                for (int i = 0; i < 5; ++i)
+                for (int i = 0; i < 12; ++i)
                 {
                     Child("Chair", _level).AddComponent<Chair>().ChairsSet = _chairs;
                 }
                 var _hunt = _initializer.AddComponent<PrisonInitializer_Hunt>();
                 (_hunt.Spawner_ConvictAI, _hunt.ConvictAI_Count_Hunt, _hunt.GameMode) = (_convicts, new IntReference(6), _mode);
-                (_hunt.Spawner_CopAI, _hunt.Chairs, _hunt.ChairsCount) = (Spawner(Child("CopSpawner", _level), _cop), _chairs, new IntReference(4));
+                (_hunt.Spawner_CopAI, _hunt.Chairs, _hunt.ChairsCount) = (Spawner(Child("CopSpawner", _level), _cop), _chairs, new IntReference(2));
                 break;
         }
         _level.SetActive(true);

@@ -144,10 +144,10 @@ public class CopAIBehavior : MonoBehaviour
     /// </summary>
     IEnumerator CheckToFireOnPrisoner()
     {
+        yield return new WaitForSeconds(Random.Range(CopReloadTimeMin, CopReloadTimeMax));
+
         if (HuntedTarget != null)
         {
-            yield return new WaitForSeconds(Random.Range(CopReloadTimeMin, CopReloadTimeMax));
-
             float _distance = Vector3.Distance(transform.position, HuntedTarget.transform.position);
 
             if (_distance <= CopFireRadius)

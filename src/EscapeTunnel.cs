@@ -105,7 +105,7 @@ public class EscapeTunnel : MonoBehaviour
     }
 
     /// <summary>
-    /// One lost hack closes an open tunnel even if the count is still at or above the threshold.
+    /// A lost hack closes an open tunnel once the count falls below the threshold.
     /// </summary>
     public void HackLost(int _playerId)
     {
@@ -115,7 +115,7 @@ public class EscapeTunnel : MonoBehaviour
             {
                 --HacksCount;
 
-                if (TunnelOpen)
+                if (TunnelOpen && HacksCount < HacksNeededToOpen)
                 {
                     TunnelOpen = false;
 
@@ -129,7 +129,7 @@ public class EscapeTunnel : MonoBehaviour
         {
             --HacksCount;
 
-            if (TunnelOpen)
+            if (TunnelOpen && HacksCount < HacksNeededToOpen)
             {
                 TunnelOpen = false;
 

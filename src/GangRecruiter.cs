@@ -16,6 +16,7 @@ public class GangRecruiter : MonoBehaviour
 
     public bool AutoRecruitUponSettingPlayerId = false;
     public IntReference AmountToRecruitUponSettingPlayerId;
+    bool PlayerIdHandedOver;
 
 
     public PrisonGlobals.UnityEvent_Int OnNoConvictToRecruitLeft;
@@ -23,9 +24,8 @@ public class GangRecruiter : MonoBehaviour
 
     public void Start()
     {
-        // Start and SetPlayerId both auto-recruit, so an id set before Start with auto-recruit on
-        // recruits twice the amount.
-        if(AutoRecruitUponSettingPlayerId && PlayerId >= 0)
+        // Recruits for an id set in the scene; an id handed over by SetPlayerId is recruited for there.
+        if(AutoRecruitUponSettingPlayerId && PlayerId >= 0 && !PlayerIdHandedOver)
         {
             for (int i = 0; i < AmountToRecruitUponSettingPlayerId.Value; ++i)
             {
@@ -38,6 +38,7 @@ public class GangRecruiter : MonoBehaviour
     public void SetPlayerId(int _playerId)
     {
         PlayerId = _playerId;
+        PlayerIdHandedOver = true;
 
         if(AutoRecruitUponSettingPlayerId)
         {

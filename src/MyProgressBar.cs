@@ -80,11 +80,9 @@ public class MyProgressBar : MonoBehaviour
     public void Tween(float _duration)
     {
         Debug.Log("Ok Progress tween stargted: duration:  "+ _duration.ToString());
-        ModelGO.SetActive(true);
         if (TweenToZero)
         {
-            // Setting the start value first also updates visibility and scale before the tween
-            // takes over.
+            // Setting the start value first also updates the scale before the tween takes over.
             CurrentValue = MaxValue;
             if (TweenUniformly)
             {
@@ -108,6 +106,7 @@ public class MyProgressBar : MonoBehaviour
                 tween = Progress_Sprite.transform.DOScaleX(ProgressMaxSize, _duration).SetEase(Ease.Linear).OnComplete(TweenFinished);
             }
         }
+        ModelGO.SetActive(true);
 
         Progress_Sprite.DORestart(true);
     }

@@ -42,11 +42,11 @@ public class NurseBed : MonoBehaviour
         OnHealingStarted.Invoke(DurationUntilHealDone);
         BedInUse = true;
         yield return new WaitForSeconds(DurationUntilHealDone);
-        // Interactor is never cleared, so Dead after healing still notifies the last user.
         if (Interactor != null)
         {
             Interactor.BedHealingFinished();
         }
+        Interactor = null;
         BedInUse = false;
         OnHealingOver.Invoke();
     }

@@ -28,6 +28,7 @@ public class OrderToSitGiver : MonoBehaviour {
                     if (!_reciever.RecentlyRecievedOrder)
                     {
                         _reciever.OrderToSit();
+                        _recievers.Clear();
                         break;
                     }
                     else

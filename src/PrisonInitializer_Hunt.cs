@@ -43,7 +43,9 @@ public class PrisonInitializer_Hunt : MonoBehaviour {
         {
             for (int i = 0; i < chairsToDelete; i++)
             {
-                Destroy(Chairs.GetRandomChair().gameObject);
+                Chair _chair = Chairs.GetRandomChair();
+                Chairs.Remove(_chair);
+                Destroy(_chair.gameObject);
             }
         }
         else

@@ -91,6 +91,8 @@ public class CharacterTests : EngineTest
         var _targets = new List<Transform>();
         var _log = new List<string>();
         CopAIBehavior _cop = Cop(_targets, _log);
+        var _console = new System.IO.StringWriter();
+        System.Console.SetOut(_console);
         Engine.Step();
         Actor _shooter = Actor(2);
         _cop.OnWeaponSoundMade(_shooter.gameObject, Gun(10, 0));
@@ -102,6 +104,7 @@ public class CharacterTests : EngineTest
         Assert.Equal(3, _targets.Count);
         Assert.InRange(_targets[0].position.x, 4.5f, 5.5f);
         Assert.Equal(_shooter.transform, _targets[1]);
+        Assert.DoesNotContain("Error", _console.ToString());
     }
 
     [Fact]
@@ -231,6 +234,9 @@ public class CharacterTests : EngineTest
         Chair(_chairs, false);
         Chair _free = Chair(_chairs);
         var _targets = new List<Transform>();
+        var _otherChairs = Asset<ChairsSet>();
+        Chair(_otherChairs);
+        Sitter(_otherChairs, _targets).GetComponent<OrderToSitReciever>().RecentlyRecievedOrder = true;
         OrderToSitReciever _reciever = Sitter(_chairs, _targets).GetComponent<OrderToSitReciever>();
         var _guard = Make("Guard").AddComponent<OrderToSitGiver>();
         _guard.gameObject.AddComponent<Collider2D>();

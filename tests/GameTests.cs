@@ -51,11 +51,11 @@ public class GameTests : EngineTest
         GangRecruiter _recruiter = Kingpin(5, null);
         (_recruiter.AutoRecruitUponSettingPlayerId, _recruiter.AmountToRecruitUponSettingPlayerId) = (true, new IntReference(2));
         GangRecruitee[] _inmates = { Actor(1).GetComponentInChildren<GangRecruitee>(), Actor(2).GetComponentInChildren<GangRecruitee>(), Actor(3).GetComponentInChildren<GangRecruitee>() };
-        Engine.Step();
         _recruiter.RecruitGangMember();
         Assert.All(_inmates, _inmate => Assert.Equal(-1, _inmate.GangMembershipId));
 
         _recruiter.SetPlayerId(1);
+        Engine.Step();
         int _told = 0;
         foreach (GangRecruitee _inmate in _inmates)
         {
@@ -129,7 +129,7 @@ public class GameTests : EngineTest
     [Theory]
     [InlineData("Escape", "-1/-1 -1/-1 -1/-1 -1/-1 0/-1 1/-1")]
     [InlineData("GangWars", "-1/0 -1/0 -1/1 -1/1 0/0 1/1")]
-    [InlineData("Hunt", "-1/-1 -1/-1 -1/-1 -1/-1 0/-1 1/-1 2/-1 chairs 4")]
+    [InlineData("Hunt", "-1/-1 -1/-1 -1/-1 -1/-1 0/-1 1/-1 2/-1 chairs 2")]
     [InlineData("Skirmish", "-1/0 -1/0 -1/1 -1/1 0/0 1/1")]
     [InlineData("Terminal", "-1/-1 -1/-1 -1/-1 -1/-1 0/-1 1/-1")]
     public void EachModeSetsUpItsPlayersGangsCopsAndChairs(string _mode, string _expected)

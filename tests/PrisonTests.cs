@@ -105,6 +105,7 @@ public class PrisonTests : EngineTest
         _bed.UseBedRequest(_first.gameObject);
         _bed.UseBedRequest(_second.gameObject);
         Engine.Run(5.05f);
+        _bed.Dead();
         _bed.UseBedRequest(_second.gameObject);
         _bed.Dead();
 
@@ -189,6 +190,8 @@ public class PrisonTests : EngineTest
         _first.HackGained(0);
         Assert.True(_first.TunnelLid.activeSelf);
         _first.HackGained(0);
+        _first.HackGained(0);
+        _first.HackLost(0);
         Assert.False(_first.TunnelLid.activeSelf);
         Assert.Equal(Color.red, _first.TunelColorIndicator.color);
 
@@ -209,6 +212,8 @@ public class PrisonTests : EngineTest
         _tunnel.HackGained(Actor(0, _playerId: 2));
         Assert.True(_tunnel.TunnelLid.activeSelf);
         _tunnel.HackGained(Actor(0, _playerId: 1));
+        _tunnel.HackGained(0);
+        _tunnel.HackLost(1);
         Assert.False(_tunnel.TunnelLid.activeSelf);
 
         _tunnel.PlayerReachedTheOpenedTunnel(2);

@@ -89,6 +89,7 @@ public class SpawnAndVisualTests : EngineTest
         _bar.Tween(1);
         Engine.Run(0.5f);
         Assert.Equal(1f, _bar.Progress_Sprite.transform.localScale.x, 1);
+        Assert.True(_bar.ModelGO.activeSelf);
         Engine.Run(0.6f);
         Assert.Equal(0, _bar.CurrentValue);
         Assert.False(_bar.ModelGO.activeSelf);
