@@ -54,14 +54,14 @@ public class DoublePair2D
     public Vector2D C;
 
     /// <summary>
-    /// Every point with the one before and after it, as A, B and C; the ends wrap round only when
-    /// closed, and are left out when open.
+    /// Every point with the one before and after it, as A, B and C, wrapping round the ends whatever
+    /// the flag; ComplexCut drops the corners at the ends itself.
     /// </summary>
     public static List<DoublePair2D> GetList(List<Vector2D> _points, bool _closed)
     {
         var _list = new List<DoublePair2D>();
         int _count = _points.Count;
-        for (int i = _closed ? 0 : 1; i < (_closed ? _count : _count - 1); ++i)
+        for (int i = 0; i < _count; ++i)
         {
             _list.Add(new DoublePair2D { A = _points[(i + _count - 1) % _count], B = _points[i], C = _points[(i + 1) % _count] });
         }

@@ -241,8 +241,12 @@ public class PrisonTests : EngineTest
         _player.transform.position = new Vector3(-5, 0);
         Engine.Step();
         _trigger.CheckIfGameObjectIsInProximity(_player.gameObject);
+        _player.transform.position = new Vector3(-0.5f, 0);
+        Engine.Step();
+        _player.gameObject.SetActive(false);
+        Engine.Step();
 
-        Assert.Equal(new[] { "in 2", "near Actor", "out 2" }, _log);
+        Assert.Equal(new[] { "in 2", "near Actor", "out 2", "in 2", "out 2" }, _log);
         Assert.Single(_trigger.NearbyObjects);
     }
 

@@ -145,8 +145,8 @@ public class SpawnAndVisualTests : EngineTest
         var _straight = LinearCut.Create(new Pair2D(new Vector2D(0, 0), new Vector2D(10, 0)), 1);
         Assert.Equal("-0.71,-0.71 -0.71,0.71 10.71,0.71 10.71,-0.71", Outline(_straight.GetPointsList()));
 
-        var _path = new List<Vector2D> { new Vector2D(0, 0), new Vector2D(10, 0), new Vector2D(10, 10), new Vector2D(0, 10) };
-        Assert.Equal("11,-1 11,11 -1.73,11 -1.73,9 9,9 9,1 -1.73,1 -1.73,-1", Outline(ComplexCut.Create(_path, 1).GetPointsList()));
+        var _path = new List<Vector2D> { new Vector2D(0, 0), new Vector2D(3, 0), new Vector2D(3, 2), new Vector2D(6, 2), new Vector2D(6, 4) };
+        Assert.Equal("3.5,-0.5 3.5,1.5 6.5,1.5 6.5,4.87 5.5,4.87 5.5,2.5 2.5,2.5 2.5,0.5 -0.87,0.5 -0.87,-0.5", Outline(ComplexCut.Create(_path, 0.5f).GetPointsList()));
         Assert.Equal(4, ComplexCut.Create(_path.GetRange(0, 2), 1).GetPointsList().Count);
         Assert.Empty(ComplexCut.Create(_path.GetRange(0, 1), 1).GetPointsList());
     }

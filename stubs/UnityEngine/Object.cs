@@ -28,16 +28,6 @@ namespace UnityEngine
             return !(_a == _b);
         }
 
-        public static implicit operator bool(Object _object)
-        {
-            return _object != null;
-        }
-
-        public override string ToString()
-        {
-            return name;
-        }
-
         /// <summary>
         /// Takes effect at the end of the frame.
         /// </summary>

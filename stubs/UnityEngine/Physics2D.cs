@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's 2D physics: circle colliders, bodies that move by their velocity,
 // overlap and raycast queries, and the trigger and collision messages of pairs that begin or stop
-// to overlap.
+// to overlap, or lose a collider that is switched off or destroyed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,7 +146,22 @@ namespace UnityEngine
                 _body.transform.position += (Vector3)(_body.velocity * _deltaTime);
             }
             Collider2D[] _colliders = Live<Collider2D>();
-            Touching.RemoveWhere(_pair => !_colliders.Contains(_pair.Item1) || !_colliders.Contains(_pair.Item2));
+            // A pair whose collider was switched off or destroyed: its trigger exit goes to the side still live.
+            foreach ((Collider2D _a, Collider2D _b) in Touching.Where(_pair => !_colliders.Contains(_pair.Item1) || !_colliders.Contains(_pair.Item2)).ToArray())
+            {
+                Touching.Remove((_a, _b));
+                if (_a.isTrigger || _b.isTrigger)
+                {
+                    if (_colliders.Contains(_a))
+                    {
+                        Engine.SendMessage(_a.gameObject, "OnTriggerExit2D", _b);
+                    }
+                    if (_colliders.Contains(_b))
+                    {
+                        Engine.SendMessage(_b.gameObject, "OnTriggerExit2D", _a);
+                    }
+                }
+            }
             for (int i = 0; i < _colliders.Length; ++i)
             {
                 for (int j = i + 1; j < _colliders.Length; ++j)

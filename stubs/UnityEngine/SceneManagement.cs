@@ -48,7 +48,6 @@ namespace UnityEngine.SceneManagement
 
     public enum LoadSceneMode
     {
-        Single,
         Additive
     }
 

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's value types and static helpers: vectors, quaternions, colours,
 // Mathf, Random, Debug, Time, Application, the layer table and the inspector attributes.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -34,8 +35,6 @@ namespace UnityEngine
         public static implicit operator Vector3(Vector2 _vector) => new Vector3(_vector.x, _vector.y, 0);
 
         public static implicit operator Vector2(Vector3 _vector) => new Vector2(_vector.x, _vector.y);
-
-        public override string ToString() => $"({x:F2}, {y:F2})";
     }
 
     public struct Vector3
@@ -51,8 +50,6 @@ namespace UnityEngine
             z = _z;
         }
 
-        public static Vector3 zero => new Vector3(0, 0, 0);
-
         public static Vector3 forward => new Vector3(0, 0, 1);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
@@ -64,8 +61,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 _a, Vector3 _b) => new Vector3(_a.x - _b.x, _a.y - _b.y, _a.z - _b.z);
 
         public static Vector3 operator *(Vector3 _a, float _factor) => new Vector3(_a.x * _factor, _a.y * _factor, _a.z * _factor);
-
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
     public struct Quaternion
@@ -204,9 +199,9 @@ namespace UnityEngine
     /// </summary>
     public static class LayerMask
     {
-        static readonly string[] Layers = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Hitbox", "", "", "", "", "Debris" };
+        static readonly Dictionary<string, int> Layers = new Dictionary<string, int> { ["Hitbox"] = 8, ["Debris"] = 13 };
 
-        public static int NameToLayer(string _name) => Array.IndexOf(Layers, _name);
+        public static int NameToLayer(string _name) => Layers.TryGetValue(_name, out int _layer) ? _layer : -1;
 
         public static int GetMask(params string[] _names)
         {
