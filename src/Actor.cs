@@ -16,7 +16,11 @@ public class Actor : MonoBehaviour
         get
         {
             GangRecruitee _recruitee = GetComponentInChildren<GangRecruitee>();
-            return _recruitee != null ? _recruitee.GangMembershipId : -1;
+            if (_recruitee != null)
+            {
+                return _recruitee.GangMembershipId;
+            }
+            return -1;
         }
     }
 

@@ -6,7 +6,14 @@ public class ChairsSet : RuntimeSet<Chair>
 {
     public bool IsAnyChairAvailable()
     {
-        return Items.Exists(IsAvailable);
+        foreach (Chair _chair in Items)
+        {
+            if (IsAvailable(_chair))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     /// <summary>
@@ -14,13 +21,23 @@ public class ChairsSet : RuntimeSet<Chair>
     /// </summary>
     public Chair GetRandomAvailableChair(bool _take)
     {
-        List<Chair> _available = Items.FindAll(IsAvailable);
+        List<Chair> _available = new List<Chair>();
+        foreach (Chair _item in Items)
+        {
+            if (IsAvailable(_item))
+            {
+                _available.Add(_item);
+            }
+        }
         if (_available.Count == 0)
         {
             return null;
         }
         Chair _chair = _available[Random.Range(0, _available.Count)];
-        _chair.IsTaken |= _take;
+        if (_take)
+        {
+            _chair.IsTaken = true;
+        }
         return _chair;
     }
 

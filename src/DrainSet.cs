@@ -9,7 +9,18 @@ public class DrainSet : RuntimeSet<Drain>
     /// </summary>
     public Drain GetRandomOtheDrain(Drain _drain)
     {
-        List<Drain> _others = Items.FindAll(_other => _other != _drain);
-        return _others.Count > 0 ? _others[Random.Range(0, _others.Count)] : null;
+        List<Drain> _others = new List<Drain>();
+        foreach (Drain _other in Items)
+        {
+            if (_other != _drain)
+            {
+                _others.Add(_other);
+            }
+        }
+        if (_others.Count > 0)
+        {
+            return _others[Random.Range(0, _others.Count)];
+        }
+        return null;
     }
 }

@@ -4,6 +4,13 @@ public class EscapeTunnelsSet : RuntimeSet<EscapeTunnel>
 {
     public bool DoesPlayerTunnelExist(int _playerId)
     {
-        return Items.Exists(_tunnel => _tunnel.PlayerOwner == _playerId);
+        foreach (EscapeTunnel _tunnel in Items)
+        {
+            if (_tunnel.PlayerOwner == _playerId)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }

@@ -9,7 +9,18 @@ public class HumanOrAIControllableSet : RuntimeSet<HumanOrAIControllable>
     /// </summary>
     public HumanOrAIControllable GetRandomWhichCanBeSwitchedToPlayer(int _playerId)
     {
-        List<HumanOrAIControllable> _candidates = Items.FindAll(_item => _item.CanBeSwitchedToPlayer(_playerId));
-        return _candidates.Count > 0 ? _candidates[Random.Range(0, _candidates.Count)] : null;
+        List<HumanOrAIControllable> _candidates = new List<HumanOrAIControllable>();
+        foreach (HumanOrAIControllable _item in Items)
+        {
+            if (_item.CanBeSwitchedToPlayer(_playerId))
+            {
+                _candidates.Add(_item);
+            }
+        }
+        if (_candidates.Count > 0)
+        {
+            return _candidates[Random.Range(0, _candidates.Count)];
+        }
+        return null;
     }
 }

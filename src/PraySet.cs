@@ -9,7 +9,18 @@ public class PraySet : RuntimeSet<Pray>
     /// </summary>
     public Pray GetRandomPray()
     {
-        List<Pray> _disabled = Items.FindAll(_pray => !_pray.IsEnabled);
-        return _disabled.Count > 0 ? _disabled[Random.Range(0, _disabled.Count)] : null;
+        List<Pray> _disabled = new List<Pray>();
+        foreach (Pray _pray in Items)
+        {
+            if (!_pray.IsEnabled)
+            {
+                _disabled.Add(_pray);
+            }
+        }
+        if (_disabled.Count > 0)
+        {
+            return _disabled[Random.Range(0, _disabled.Count)];
+        }
+        return null;
     }
 }

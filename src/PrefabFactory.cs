@@ -26,7 +26,11 @@ public class PrefabFactory : ScriptableObject
     public T CreateGameObject<T>(GameObject _prefab, Vector3 _position, Quaternion _rotation)
     {
         GameObject _copy = Instantiate(_prefab, _position, _rotation);
-        return _copy is T _itself ? _itself : _copy.GetComponent<T>();
+        if (_copy is T)
+        {
+            return (T)(object)_copy;
+        }
+        return _copy.GetComponent<T>();
     }
 
     public DOTInjury CreateDOT(DOTDefinition _definition, Transform _target)

@@ -61,7 +61,14 @@ public class SkirmishVictoryConditionsChecker : MonoBehaviour {
 
     bool HasAnyWatchtowerLeft(int _playerId)
     {
-        return Watchtowers.Items.Exists(_tower => _tower.TerminalOwner == _playerId);
+        foreach (var tower in Watchtowers.Items)
+        {
+            if (tower.TerminalOwner == _playerId)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     void CheckIfSomeoneWonTheGame()

@@ -8,6 +8,10 @@ public class SpawnAreasSet : RuntimeSet<SpawnArea>
     /// </summary>
     public SpawnArea GetRandomArea()
     {
-        return Items.Count > 0 ? Items[Random.Range(0, Items.Count)] : null;
+        if (Items.Count > 0)
+        {
+            return Items[Random.Range(0, Items.Count)];
+        }
+        return null;
     }
 }

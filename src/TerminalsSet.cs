@@ -12,6 +12,13 @@ public class TerminalsSet : RuntimeSet<Terminal>
             return -1;
         }
         int _owner = Items[0].TerminalOwner;
-        return Items.TrueForAll(_terminal => _terminal.TerminalOwner == _owner) ? _owner : -1;
+        foreach (Terminal _terminal in Items)
+        {
+            if (_terminal.TerminalOwner != _owner)
+            {
+                return -1;
+            }
+        }
+        return _owner;
     }
 }
