@@ -44,9 +44,20 @@ public class CopAIBehavior_Escape : MonoBehaviour
         GetNewTarget();
     }
 
+    /// <summary>
+    /// At the spawner's limit or with no area there is no target yet; it idles and tries again.
+    /// </summary>
     void GetNewTarget()
     {
-        OnNewTarget.Invoke(TargetSpawner.Spawn().transform);
+        GameObject _target = TargetSpawner.Spawn();
+        if (_target != null)
+        {
+            OnNewTarget.Invoke(_target.transform);
+        }
+        else
+        {
+            StartCoroutine("IdleTimer");
+        }
     }
 
     IEnumerator IdleTimer()

@@ -80,6 +80,11 @@ public class MyProgressBar : MonoBehaviour
     public void Tween(float _duration)
     {
         Debug.Log("Ok Progress tween stargted: duration:  "+ _duration.ToString());
+        // A tween still running is dropped without its callback, so it cannot end the new one.
+        if (tween != null)
+        {
+            tween.Kill();
+        }
         if (TweenToZero)
         {
             // Setting the start value first also updates the scale before the tween takes over.

@@ -26,7 +26,7 @@ public class OneDirectionProjectileSpawner : MonoBehaviour
     public void Spawn()
     {
         // Spawn projectile
-        Projectile _newProjectile = Factory.CreateGameObject<Projectile>(Projectile.gameObject, transform.position + transform.forward * MuzzleDistance);
+        Projectile _newProjectile = Factory.CreateGameObject<Projectile>(Projectile.gameObject, transform.position + transform.up * MuzzleDistance);
         if (Weapon != null && Weapon.IgnoredCollider != null)
         {
             // Keeps the projectile from hitting the weapon's own collider.

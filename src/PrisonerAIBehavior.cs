@@ -96,9 +96,17 @@ public class PrisonerAIBehavior : MonoBehaviour {
     {
         if (Operational)
         {
-            // Each wander target is a freshly spawned object; when Spawn returns null at the limit
-            // or with no area, this throws.
-            OnNewTarget.Invoke(TargetSpawner.Spawn().transform); ;
+            // Each wander target is a freshly spawned object; at the limit or with no area Spawn
+            // returns null, and it idles and tries again.
+            GameObject _target = TargetSpawner.Spawn();
+            if (_target != null)
+            {
+                OnNewTarget.Invoke(_target.transform);
+            }
+            else
+            {
+                StartCoroutine("IdleTimer");
+            }
         }
     }
 
@@ -125,8 +133,9 @@ public class PrisonerAIBehavior : MonoBehaviour {
 				{
 					HuntedTarget = _alertMaker;
 					OnNewTarget.Invoke(HuntedTarget.transform); ;
-					// A new alert during a hunt starts another timer pair next to the running
-					// ones.
+					// A new alert during a hunt stops the running timers, idle ones included, and
+					// starts the hunt over.
+					StopAllCoroutines();
 					StartCoroutine("HuntingTimer");
 					StartCoroutine("CheckToFireOnPrisoner");
 					OnHuntingStarted.Invoke();
@@ -147,6 +156,7 @@ public class PrisonerAIBehavior : MonoBehaviour {
 				{
 					HuntedTarget = _gameObject;
 					OnNewTarget.Invoke(HuntedTarget.transform);
+					StopAllCoroutines();
 					StartCoroutine("HuntingTimer");
 					StartCoroutine("CheckToFireOnPrisoner");
 					OnHuntingStarted.Invoke();
@@ -182,7 +192,12 @@ public class PrisonerAIBehavior : MonoBehaviour {
 	public void CalledToAssembly(SpawnAreasSet _arenaSet)
 	{
         Debug.Log("Vola me assembly!");
-        // Goes to a point in the given set; the count limit does not apply here.
-        OnNewTarget.Invoke(TargetSpawner.Spawn(_arenaSet).transform);
+        // Goes to a point in the given set; the count limit does not apply here. A set with no
+        // area gives no target.
+        GameObject _target = TargetSpawner.Spawn(_arenaSet);
+        if (_target != null)
+        {
+            OnNewTarget.Invoke(_target.transform);
+        }
     }
 }

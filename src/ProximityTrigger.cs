@@ -61,9 +61,8 @@ public class ProximityTrigger : MonoBehaviour
 
   public void OnTriggerExit2D(Collider2D collider)
   {
-    // An object with several colliders is dropped when the first one leaves, though others may
-    // still overlap.
-    if (NearbyObjects.Contains(collider.gameObject))
+    // An object with several colliders is dropped only when none of them still overlaps.
+    if (NearbyObjects.Contains(collider.gameObject) && !System.Array.Exists(collider.gameObject.GetComponents<Collider2D>(), _other => _other.IsTouching(GetComponent<Collider2D>())))
     {
       NearbyObjects.Remove(collider.gameObject);
     }

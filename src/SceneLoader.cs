@@ -16,8 +16,9 @@ public class SceneLoader : MonoBehaviour {
     }
 
     /// <summary>
-    /// Loads the mode's scene additively if it is not loaded yet; if it is, only unloads the active
-    /// scene when the mode asks for that.
+    /// Loads the mode's scene additively if it is not loaded yet; if it is, unloads the active scene
+    /// when the mode asks for that and it is another scene, then makes it active and raises the
+    /// loaded events.
     /// </summary>
     public void LoadScene()
     {
@@ -29,10 +30,14 @@ public class SceneLoader : MonoBehaviour {
         }
         else
         {
-            if (GameMode.UnloadPreviousSceneAfterLoad)
+            if (GameMode.UnloadPreviousSceneAfterLoad && SceneManager.GetActiveScene().name != GameMode.SceneName)
             {
                 StartCoroutine(UnloadAsyncScene());
-            }            
+            }
+            else
+            {
+                AsyncUnload_Completed(null);
+            }
             return;
         }
     }

@@ -54,6 +54,9 @@ public class Terminal : MonoBehaviour
         }
         TerminalSprite.color = Color.white;
         TerminalOwner = -1;
+        // Drops a pending hack, so anyone may hack it again.
+        PlayerAttemptingToHack = -1;
+        StopAllCoroutines();
     }
 
     public void HackTerminal(int _playerId)
@@ -90,7 +93,7 @@ public class Terminal : MonoBehaviour
     {
         yield return new WaitForSeconds(TerminalHackDelay.Value);
         // The previous owner is stored before being overwritten so the loss event goes to them; -1
-        // means unowned, so no loss is raised.
+        // means unowned, and an owner who hacked its own terminal keeps it, so no loss is raised.
         FormerTerminalOwner = TerminalOwner;
         TerminalOwner = PlayerAttemptingToHack;
         OnTerminalHackedFinished.Invoke(TerminalOwner);
@@ -99,7 +102,7 @@ public class Terminal : MonoBehaviour
             TerminalParticle.SetActive(true);
         }
         TerminalSprite.color = SharedData.GetPlayerColor(TerminalOwner);
-        if(FormerTerminalOwner != -1)
+        if(FormerTerminalOwner != -1 && FormerTerminalOwner != TerminalOwner)
             OnTerminalHackLost.Invoke(FormerTerminalOwner);
 
         // The win check runs after this terminal's owner is updated, so this capture counts.

@@ -56,6 +56,14 @@ namespace DG.Tweening
             }
         }
 
+        /// <summary>
+        /// Stops it where it is, without the callback.
+        /// </summary>
+        public void Kill()
+        {
+            Active.Remove(this);
+        }
+
         internal void Restart()
         {
             elapsed = 0;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Rewired;
+using RoboRyanTron.Unite2017.Variables;
 using UnityEngine;
 using Xunit;
 
@@ -183,8 +184,10 @@ public class CharacterTests : EngineTest
         Actor _enemy = Actor(2, _gangId: 1);
         _prisoner.OnSomeoneTriggeredAlert(_enemy.gameObject);
         Engine.Run(0.6f);
+        _prisoner.OnSomeoneTriggeredAlert(_enemy.gameObject);
+        Engine.Run(1.1f);
 
-        Assert.Equal(new[] { "Hunt", "Shot" }, _log);
+        Assert.Equal(new[] { "Hunt", "Shot", "Hunt", "Shot", "Shot" }, _log);
         Assert.InRange(_targets[0].position.x, 4.5f, 5.5f);
         Assert.Equal(_enemy.transform, _targets[1]);
     }
@@ -195,6 +198,12 @@ public class CharacterTests : EngineTest
         var _targets = new List<Transform>();
         var _log = new List<string>();
         PrisonerAIBehavior _prisoner = Prisoner(_targets, _log);
+        _prisoner.TargetSpawner.MaxObjectsSpawned = new IntReference(1);
+        Engine.Run(1.1f);
+        _prisoner.OnPathUnaccessible();
+        Object.Destroy(_targets[0].gameObject);
+        Engine.Run(1.1f);
+        Assert.Equal(2, _targets.Count);
         Actor _shooter = Actor(2, _gangId: 1);
         _prisoner.OnWeaponSoundMade(_shooter.gameObject, Gun(0, 10));
         Assert.Empty(_log);
@@ -204,7 +213,7 @@ public class CharacterTests : EngineTest
         _prisoner.CalledToAssembly(Areas(-20));
 
         Assert.Equal(new[] { "Hunt" }, _log);
-        Assert.InRange(_targets[1].position.x, -20.5f, -19.5f);
+        Assert.InRange(_targets[3].position.x, -20.5f, -19.5f);
     }
 
     static Chair Chair(ChairsSet _chairs, bool _reachable = true)

@@ -245,6 +245,12 @@ public class GameTests : EngineTest
         Assert.False(SceneManager.GetSceneByName("Start").IsValid());
         Assert.True(_loader == null);
         Assert.Equal(new[] { "mode loaded", "over" }, _log);
+
+        (_loader, _log) = Loader(true);
+        _loader.LoadScene();
+        Engine.Run(0.1f);
+        Assert.True(SceneManager.GetSceneByName("Hunt").IsValid());
+        Assert.Equal(new[] { "mode loaded", "over" }, _log);
     }
 
     [Fact]
@@ -253,12 +259,13 @@ public class GameTests : EngineTest
         (SceneLoader _loader, List<string> _log) = Loader(false);
         _loader.LoadScene();
         Engine.Run(0.1f);
+        SceneManager.SetActiveScene(SceneManager.GetSceneByName("Start"));
         _loader.LoadScene();
         Engine.Run(0.1f);
 
         Assert.Equal("Hunt", SceneManager.GetActiveScene().name);
         Assert.True(SceneManager.GetSceneByName("Start").IsValid());
-        Assert.Equal(new[] { "mode loaded", "over" }, _log);
+        Assert.Equal(new[] { "mode loaded", "over", "mode loaded", "over" }, _log);
     }
 
     [Fact]

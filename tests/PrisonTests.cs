@@ -142,14 +142,20 @@ public class PrisonTests : EngineTest
         Engine.Run(1.05f);
         Assert.Equal(0, _second.TerminalOwner);
         Assert.Equal(new[] { "lost by 1", "all to 0" }, _log);
+
+        _second.HackTerminal(1);
+        _second.HackTerminal(0);
+        Engine.Run(1.05f);
+        Assert.Equal(new[] { "lost by 1", "all to 0", "all to 0" }, _log);
     }
 
     [Fact]
     public void AnotherHackerRestartsTheDelayAndAnAIActorCannotHack()
     {
         Terminal _terminal = Terminal(Asset<TerminalsSet>());
-        int _started = 0;
+        int _started = 0, _finished = 0;
         _terminal.OnTerminalHackStarted.AddListener(_player => ++_started);
+        _terminal.OnTerminalHackedFinished.AddListener(_player => ++_finished);
         _terminal.HackTerminalGameObject(Actor(0).gameObject);
         _terminal.HackTerminalGameObject(Actor(0, _playerId: 0).gameObject);
         Engine.Run(0.5f);
@@ -160,6 +166,14 @@ public class PrisonTests : EngineTest
         Engine.Run(0.5f);
         Assert.Equal(1, _terminal.TerminalOwner);
         Assert.Equal(2, _started);
+
+        _terminal.HackTerminal(0);
+        _terminal.RestoreTerminal();
+        Engine.Run(1.05f);
+        Assert.Equal(1, _finished);
+        _terminal.HackTerminal(0);
+        Engine.Run(1.05f);
+        Assert.Equal(0, _terminal.TerminalOwner);
     }
 
     static EscapeTunnel Tunnel(EscapeTunnelsSet _set, GameMode _mode, bool _forEveryone)

@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -87,6 +88,11 @@ namespace UnityEngine
                 }
             }
             return default;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return Components.OfType<T>().ToArray();
         }
 
         /// <summary>

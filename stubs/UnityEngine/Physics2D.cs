@@ -11,6 +11,8 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
         public bool isTrigger;
+
+        public bool IsTouching(Collider2D _other) => Physics2D.Touches(this, _other);
     }
 
     /// <summary>
@@ -99,6 +101,11 @@ namespace UnityEngine
                     Math.Clamp(_centre.y, _point.y - _size.y / 2, _point.y + _size.y / 2));
                 return Vector2.Distance(_nearest, _centre) <= _collider.radius;
             }).ToArray();
+        }
+
+        internal static bool Touches(Collider2D _a, Collider2D _b)
+        {
+            return Touching.Contains((_a, _b)) || Touching.Contains((_b, _a));
         }
 
         public static void IgnoreCollision(Collider2D _a, Collider2D _b)
