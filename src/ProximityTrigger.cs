@@ -62,7 +62,15 @@ public class ProximityTrigger : MonoBehaviour
   public void OnTriggerExit2D(Collider2D collider)
   {
     // An object with several colliders is dropped only when none of them still overlaps.
-    if (NearbyObjects.Contains(collider.gameObject) && !System.Array.Exists(collider.gameObject.GetComponents<Collider2D>(), _other => _other.IsTouching(GetComponent<Collider2D>())))
+    bool _stillInside = false;
+    foreach (Collider2D _other in collider.gameObject.GetComponents<Collider2D>())
+    {
+      if (_other.IsTouching(GetComponent<Collider2D>()))
+      {
+        _stillInside = true;
+      }
+    }
+    if (NearbyObjects.Contains(collider.gameObject) && !_stillInside)
     {
       NearbyObjects.Remove(collider.gameObject);
     }

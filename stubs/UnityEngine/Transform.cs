@@ -34,8 +34,6 @@ namespace UnityEngine
             set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
         }
 
-        public Vector3 forward => rotation * Vector3.forward;
-
         public Vector3 up => rotation * new Vector3(0, 1, 0);
 
         public Vector3 right => rotation * new Vector3(1, 0, 0);
