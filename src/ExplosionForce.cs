@@ -17,7 +17,7 @@ public class ExplosionForce : MonoBehaviour
 
     public void Explode()
     {
-        Vector2 _position = (Vector2)transform.position;
+        Vector2 _position = transform.position;
 
         Collider2D[] _colliders = Physics2D.OverlapCircleAll(_position, Radius);
 

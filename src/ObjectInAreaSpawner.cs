@@ -158,7 +158,7 @@ public class ObjectInAreaSpawner : MonoBehaviour {
     /// </summary>
     private int GetSpawnedObjectsCount()
     {
-        int count = default(int);
+        int count = 0;
         for (int i = 0; i < ObjectsList.Count; i++)
         {
             if (ObjectsList[i] != null)

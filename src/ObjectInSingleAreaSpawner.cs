@@ -83,7 +83,7 @@ public class ObjectInSingleAreaSpawner : MonoBehaviour {
 
     private int GetSpawnedObjectsCount()
     {
-        int count = default(int);
+        int count = 0;
         for (int i = 0; i < ObjectsList.Count; i++)
         {
             if (ObjectsList[i] != null)

@@ -29,7 +29,7 @@ public class PointProjectileSpawner : MonoBehaviour
         }
         if (MuzzleEffect != null)
         {
-            GameObject _newMuzzle = Factory.CreateGameObject(MuzzleEffect, gameObject.transform);
+            Factory.CreateGameObject(MuzzleEffect, gameObject.transform);
         }
         OnProjectileSpawned.Invoke();
     }

@@ -21,7 +21,7 @@ public class PrisonInitializer_Hunt : MonoBehaviour {
         var missingConvicts = ConvictAI_Count_Hunt - GameMode.NumberOfConvicts ;
         for (int i = 0; i < missingConvicts; i++)
         {
-            var convictObject = Spawner_ConvictAI.Spawn();
+            Spawner_ConvictAI.Spawn();
         }
         for (int i = 0; i < GameMode.NumberOfConvicts; i++)
         {

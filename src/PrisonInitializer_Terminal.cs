@@ -16,7 +16,7 @@ public class PrisonInitializer_Terminal : MonoBehaviour {
         for (int i = 0; i < ConvictAI_Count_Starting; i++)
         {
             // Vyrobím AI..
-            var convictObject = Spawner_ConvictAI.Spawn();
+            Spawner_ConvictAI.Spawn();
         }
         for (int i = 0; i < GameMode.NumberOfConvicts; i++)
         {

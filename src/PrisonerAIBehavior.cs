@@ -132,7 +132,7 @@ public class PrisonerAIBehavior : MonoBehaviour {
 				if (_actor != null && _actor.GangId != GangMembershipId && _actor.PlayerId != GangMembershipId)
 				{
 					HuntedTarget = _alertMaker;
-					OnNewTarget.Invoke(HuntedTarget.transform); ;
+					OnNewTarget.Invoke(HuntedTarget.transform);
 					// A new alert during a hunt stops the running timers, idle ones included, and
 					// starts the hunt over.
 					StopAllCoroutines();

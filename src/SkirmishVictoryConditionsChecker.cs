@@ -126,9 +126,7 @@ public class SkirmishVictoryConditionsChecker : MonoBehaviour {
                 if (!VictoryAlreadyCalled)
                 {
                     VictoryAlreadyCalled = true;
-                    {
-                        PlayerWon.Invoke(HumanSet.Items[0].ActorInControl.PlayerId);
-                    }
+                    PlayerWon.Invoke(HumanSet.Items[0].ActorInControl.PlayerId);
                 }
             }
             else
@@ -152,9 +150,7 @@ public class SkirmishVictoryConditionsChecker : MonoBehaviour {
                     if (!VictoryAlreadyCalled)
                     {
                         VictoryAlreadyCalled = true;
-                        {
-                            PlayerWon.Invoke(playerWonId);
-                        }
+                        PlayerWon.Invoke(playerWonId);
                     }
                 }
                 else
