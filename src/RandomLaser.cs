@@ -65,22 +65,20 @@ using UnityEngine.Events;
         }
 
         float maxLaserDistance = 200f;        
-        // Despite its name this holds a plain distance: 200 on a miss, else the distance to the
-        // hit.
-        float distSqr = maxLaserDistance;
+        float laserDistance = maxLaserDistance;
         int raycastMask = LayerMask.GetMask(new string[] { "Hitbox" });
 
         ContactFilter2D f = new ContactFilter2D();
         f.SetLayerMask(raycastMask);
 
-        RaycastHit2D[] singleItemArray = new RaycastHit2D[2];
+        RaycastHit2D[] raycastHits = new RaycastHit2D[2];
 
         Vector2 rayDirection = transform.right;
 
-        int hits = Physics2D.Raycast(transform.position, rayDirection, f, singleItemArray, maxLaserDistance);
+        Physics2D.Raycast(transform.position, rayDirection, f, raycastHits, maxLaserDistance);
 
-        // Only the nearest hit matters; the second array slot and the hit count are not used.
-        RaycastHit2D hit = singleItemArray[0];
+        // Only the nearest hit matters; the second array slot is not used.
+        RaycastHit2D hit = raycastHits[0];
 
         if (hit.collider != null)
         {
@@ -98,7 +96,7 @@ using UnityEngine.Events;
             {
                 middle.GetComponent<SpriteRenderer>().color = LaserColor;
             }
-            distSqr = Vector2.Distance(hit.point, transform.position);
+            laserDistance = Vector2.Distance(hit.point, transform.position);
         }
         else
         {
@@ -109,9 +107,9 @@ using UnityEngine.Events;
 
         // With the sprite one unit long at scale 1, scaling X by the distance and centring at half
         // of it spans from detector to hit, e.g. 10 units gives scale 10 at x 5.
-        middle.transform.localScale = new Vector3(distSqr, middle.transform.localScale.y, middle.transform.localScale.z);
+        middle.transform.localScale = new Vector3(laserDistance, middle.transform.localScale.y, middle.transform.localScale.z);
 
-        middle.transform.localPosition = new Vector2(distSqr / 2, 0f);
+        middle.transform.localPosition = new Vector2(laserDistance / 2, 0f);
         middle.transform.localRotation = Quaternion.identity;
     }
 

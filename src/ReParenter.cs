@@ -14,17 +14,17 @@ public class ReParenter : MonoBehaviour
     // enumerated.
     var list = new List<GameObject>();
 
-    foreach (var gameObject in SceneManager.GetActiveScene().GetRootGameObjects())
+    foreach (var rootObject in SceneManager.GetActiveScene().GetRootGameObjects())
     {
-      if (gameObject.gameObject != this.gameObject)
+      if (rootObject != gameObject)
       {
-        list.Add(gameObject.gameObject);
+        list.Add(rootObject);
       }
     }
 
-    foreach (var gameObject in list)
+    foreach (var rootObject in list)
     {
-      gameObject.transform.SetParent(this.gameObject.transform);
+      rootObject.transform.SetParent(transform);
     }
   }
 }
