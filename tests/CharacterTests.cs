@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Player controls, the cop and prisoner AIs, and orders to sit (jobs 1 to 6).
+/// Player controls, the cop and prisoner AIs, and orders to sit.
 /// </summary>
 public class CharacterTests : EngineTest
 {

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Gangs, prey and the prison monitor, game-mode setups, victory, scenes and quitting (jobs 17 to 21).
+/// Gangs, prey and the prison monitor, game-mode setups, victory, scenes and quitting.
 /// </summary>
 public class GameTests : EngineTest
 {

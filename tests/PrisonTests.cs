@@ -4,8 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Doors, rooms, switches, drains, nurse beds, terminals, escape tunnels, proximity and lasers
-/// (jobs 10 to 16).
+/// Doors, rooms, switches, drains, nurse beds, terminals, escape tunnels, proximity and lasers.
 /// </summary>
 public class PrisonTests : EngineTest
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Spawning, the progress bar, visual helpers and cut outlines (jobs 22 to 25).
+/// Spawning, the progress bar, visual helpers and cut outlines.
 /// </summary>
 public class SpawnAndVisualTests : EngineTest
 {

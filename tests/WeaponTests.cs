@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Shooting, damage and damage over time (jobs 7 to 9).
+/// Shooting, damage and damage over time.
 /// </summary>
 public class WeaponTests : EngineTest
 {
